@@ -117,12 +117,12 @@ namespace DAO
         {
             try
             {
-                // This store is not disposed, unlike the ones in Ler and Salvar.
-                IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication();
-
-                // Deleting a missing file is a no-op rather than an error.
-                if (store.FileExists(Path))
-                    store.DeleteFile(Path);
+                using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
+                {
+                    // Deleting a missing file is a no-op rather than an error.
+                    if (store.FileExists(Path))
+                        store.DeleteFile(Path);
+                }
 
             }
             catch (System.Exception ex)

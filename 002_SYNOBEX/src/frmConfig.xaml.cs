@@ -132,8 +132,8 @@ namespace SYNOBEX
             App.Settings["EMAIL"] = "";
             App.Settings["BACKGROUND"] = true;
             App.Settings["LOCATION"] = false;
-            chkBackground.IsChecked = false; 
-            chkLocation.IsChecked = true;
+            chkBackground.IsChecked = true;
+            chkLocation.IsChecked = false;
             chkBackground_Click(null, null);
             chkLocation_Click(null, null);
 
@@ -181,7 +181,7 @@ namespace SYNOBEX
         {
             try
             {
-                if (bEnable)
+                if (!bEnable)
                 {
                     PhoneApplicationService.Current.ApplicationIdleDetectionMode = IdleDetectionMode.Enabled;
                 }

@@ -26,7 +26,7 @@ namespace SYNOBEX
 
         public static bool trackingOn = false;
 
-        frmMapa frmMap = new frmMapa();
+        public static frmMapa frmMap;
         
         public frmMain()
         {
@@ -130,7 +130,7 @@ namespace SYNOBEX
                 txtSentido.Text = App.gps.Sentido.ToString("0.0º");
             }
 
-            if (trackingOn)
+            if (trackingOn && frmMap != null)
             {
                 frmMap.MapChanged();
             }
@@ -148,11 +148,12 @@ namespace SYNOBEX
 
                 txtVelocimetro.Text = (App.gps.Velocidade * dFatorKM).ToString("0");
 
+                // VEL_MAX fica sempre em km/h, qualquer que seja a unidade mostrada
                 if (double.TryParse(((Object)App.Settings["VEL_MAX"]).ToString(), out dtry))
                 {
-                    if (App.gps.Velocidade * dFatorKM > dtry)
+                    if (App.gps.Velocidade * 3.6 > dtry)
                     {
-                        App.Settings["VEL_MAX"] = (App.gps.Velocidade * dFatorKM).ToString("0");
+                        App.Settings["VEL_MAX"] = (App.gps.Velocidade * 3.6).ToString("0");
                         App.Settings.Save();
                         txtVelMax.Text = (App.gps.Velocidade * dFatorKM).ToString("0");
                     }
@@ -238,7 +239,7 @@ namespace SYNOBEX
 
             App.Settings["KMH_MPH"] = "MPH";
 
-            txtVelocimetro.Text = App.gps.Velocidade.ToString("0");
+            AtualizaVelocidade();
 
         }
 
@@ -251,7 +252,7 @@ namespace SYNOBEX
             txtMilhas.FontWeight = FontWeights.Normal;
 
             App.Settings["KMH_MPH"] = "KMH";
-            txtVelocimetro.Text = App.gps.Velocidade.ToString("0");
+            AtualizaVelocidade();
         }
     }
 }

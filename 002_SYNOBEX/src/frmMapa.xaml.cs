@@ -19,6 +19,7 @@ namespace SYNOBEX
         public frmMapa()
         {
             InitializeComponent();
+            frmMain.frmMap = this;
         }
 
         private void PhoneApplicationPage_Loaded(object sender, RoutedEventArgs e)
@@ -52,6 +53,7 @@ namespace SYNOBEX
                 _pushpin.Location = new GeoCoordinate(App.gps.Latitude, App.gps.Longitude);
 
                 //Adding my pushpin into the map
+                map1.Children.Clear();
                 map1.Children.Add(_pushpin);
             }
         }

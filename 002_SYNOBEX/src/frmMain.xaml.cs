@@ -149,7 +149,7 @@ namespace SYNOBEX
                 txtVelocimetro.Text = (App.gps.Velocidade * dFatorKM).ToString("0");
 
                 // VEL_MAX fica sempre em km/h, qualquer que seja a unidade mostrada
-                if (double.TryParse(((Object)App.Settings["VEL_MAX"]).ToString(), out dtry))
+                if (double.TryParse(App.Settings["VEL_MAX"].ToString(), out dtry))
                 {
                     if (App.gps.Velocidade * 3.6 > dtry)
                     {

@@ -18,8 +18,8 @@ namespace SYNOBEX
     public partial class frmMain : PhoneApplicationPage
     {
         GeoCoordinateWatcher watcher;
-        SolidColorBrush corAtivo = new SolidColorBrush(Color.FromArgb(255, Convert.ToByte(255), Convert.ToByte(0), Convert.ToByte(0)));
-        SolidColorBrush corInativo = new SolidColorBrush(Color.FromArgb(255, Convert.ToByte(75), Convert.ToByte(75), Convert.ToByte(75)));
+        SolidColorBrush corAtivo = new SolidColorBrush(Color.FromArgb(255, 255, 0, 0));
+        SolidColorBrush corInativo = new SolidColorBrush(Color.FromArgb(255, 75, 75, 75));
         double dtry = 0;
 
         double dFatorKM = 1;
